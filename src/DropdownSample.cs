@@ -1,0 +1,22 @@
+using UnityEngine;
+using TMPro;
+
+public class DropdownSample : MonoBehaviour
+{
+    [SerializeField]
+    private TextMeshProUGUI text;
+    [SerializeField]
+    private TMP_Dropdown dropdownWithoutPlaceholder;
+
+    [SerializeField]
+    private TMP_Dropdown dropdownWithPlaceholder;
+
+    public void OnButtonClick()
+    {
+        // A value of -1 means no selection. Otherwise, both dropdown indices are shown.
+        text.text = dropdownWithPlaceholder.value > -1 ?
+            "Selected values:\n" + dropdownWithoutPlaceholder.value.ToString() + " - " + dropdownWithPlaceholder.value.ToString():
+            "Error: Please make a selection";
+    }
+
+}

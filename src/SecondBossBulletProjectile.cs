@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; both callbacks are empty.
+/// </summary>
+public class SecondBossBulletProjectile : MonoBehaviour
+{
+    // Start is called once before the first execution of Update after the MonoBehaviour is created
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
