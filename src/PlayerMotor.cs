@@ -70,6 +70,7 @@ public class PlayerMotor : MonoBehaviour
     void Start()
     {
         controller = GetComponent<CharacterController>();
+        UpdateDamage();
     }
 
     // Update is called once per frame

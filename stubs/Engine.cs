@@ -24,6 +24,9 @@ namespace UnityEngine
         /// <summary>True once Application.Quit has been called.</summary>
         public static bool quit;
 
+        /// <summary>The first GameObject of that name, active or not, as the inspector finds it.</summary>
+        public static GameObject FindAny(string name) => objects.FirstOrDefault(o => o.name == name);
+
         internal static void Register(GameObject go)
         {
             objects.Add(go);

@@ -80,6 +80,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        /// <summary>The first component of the named type or of a type derived from it.</summary>
+        public Component GetComponent(string type) => components.FirstOrDefault(c =>
+        {
+            for (var t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return true;
+            return false;
+        });
+
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T { gameObject = this };
