@@ -63,7 +63,12 @@ public static class Program
             if (member is FieldInfo f) f.SetValue(target, Parse(rest, f.FieldType));
             else ((PropertyInfo)member).SetValue(target, Parse(rest, ((PropertyInfo)member).PropertyType));
         }
-        else if (words[0] == "call") Object(words[1]).SendMessage(words[2], words.Length > 3 ? rest : null);
+        else if (words[0] == "call")
+        {
+            var go = Object(words[1]);
+            if (!go.activeInHierarchy) throw new ArgumentException($"{words[1]} is not active");
+            go.SendMessage(words[2], words.Length > 3 ? rest : null);
+        }
         else throw new ArgumentException($"unknown command {words[0]}; commands: N [keys] [look=dx,dy], show, get, set, call");
     }
 
@@ -73,7 +78,8 @@ public static class Program
     static (object, MemberInfo) Member(string objectName, string path)
     {
         var parts = path.Split('.');
-        object target = Object(objectName).GetComponent(parts[0]);
+        var go = Object(objectName);
+        object target = parts[0] == "GameObject" ? go : go.GetComponent(parts[0]);
         Type type = target?.GetType() ?? AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == parts[0])
             ?? throw new ArgumentException($"{objectName} has no {parts[0]}");
         for (int i = 1; ; i++)

@@ -175,7 +175,7 @@ public static class Scenes
         var row = new (string name, string prompt)[]
         {
             ("TigerTag", "Tiger tag (F)"), ("RatTag", "Rat tag (F)"), ("BunnyTag", "Bunny tag (F)"), ("PigTag", "Pig tag (F)"),
-            ("MonkeyTag", "Monkey tag (F)"), ("BunnyEars", "Bunny ears (F)"), ("Note", "Read note (F)"), ("RespawnCube", ""), ("Door", "Enter (F)"),
+            ("MonkeyTag", "Monkey tag (F)"), ("BunnyEars", "Bunny ears (F)"), ("Note", "Read note (F)"), ("RespawnCube", "Set Respawn (F)"), ("Door", "Enter (F)"),
         };
         for (int i = 0; i < row.Length; i++)
         {
