@@ -82,7 +82,7 @@ namespace UnityEngine
                 return new Vector3(Wrap(MathF.Asin(Mathf.Clamp(-m12, -1, 1))), Wrap(MathF.Atan2(m02, m22)), Wrap(MathF.Atan2(m10, m11)));
             }
         }
-        static float Wrap(float radians) { float d = radians * Mathf.Rad2Deg; return d < 0 ? d + 360f : d; }
+        static float Wrap(float radians) { float d = radians * Mathf.Rad2Deg; return d < 0 ? d + 360f : d + 0f; }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
         public static Vector3 operator *(Quaternion a, Vector3 v) => Vector3.From(N.Vector3.Transform(v.N, a.q));

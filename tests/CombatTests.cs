@@ -82,7 +82,7 @@ public class CombatTests
         var output = Play.Run("60", "get Enemy Transform.position", "set Player Transform.position 0,1,50", "120", "get Enemy Transform.position",
             "get Player HealthManager.healthAmount", "set Enemy EnemeyAITutorial.attackRange 1", "240", "30 w", "get Player HealthManager.healthAmount",
             "call Enemy TakeDamage 30", "1", "get Enemy GameObject.activeSelf");
-        var positions = output.All("Enemy Transform.position").Select(p => p.Trim('(', ')').Split(", ").Select(float.Parse).ToArray()).ToArray();
+        var positions = output.Vectors("Enemy Transform.position");
         Assert.NotEqual("(0.00, 1.00, 70.00)", output.All("Enemy Transform.position")[0]);
         Assert.InRange(positions[1][2], 60f, 63f);
         Assert.Contains("Shooting bullet...", output);

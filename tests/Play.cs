@@ -31,8 +31,10 @@ static class Play
 
     public static float Number(this string output, string what) => float.Parse(output.Get(what), System.Globalization.CultureInfo.InvariantCulture);
 
-    public static float[] Vector(this string output, string what) =>
-        output.Get(what).Trim('(', ')').Split(", ").Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+    public static float[][] Vectors(this string output, string what) => output.All(what)
+        .Select(v => v.Trim('(', ')').Split(", ").Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
+
+    public static float[] Vector(this string output, string what) => output.Vectors(what).Last();
 
     /// <summary>Commands that stand the player before the interactable at x in Scene1's row and use it.</summary>
     public static string[] Use(int x) => new[] { $"set Player Transform.position {x},1,0", "1", "1 f", "1" };
