@@ -228,6 +228,7 @@ public static class Scenes
         var mover = Make("Mover", new Vector3(-110, 4.7f, 30));
         Add<CharacterControllerWithSliding>(mover, ("characterController", mover.AddComponent<CharacterController>()));
         var followCamera = Make("FollowCamera", new Vector3(-110, 10, 20));
+        followCamera.transform.localRotation = Quaternion.Euler(30, 0, 0);
         followCamera.AddComponent<Camera>();
         Add<FollowCamera>(followCamera, ("target", mover.transform), ("offset", new Vector3(0, 5, -10)));
 

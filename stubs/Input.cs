@@ -72,7 +72,7 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public struct CallbackContext { public InputAction action; }
+        public struct CallbackContext { }
 
         public void Enable() { if (!enabled) live.Add(this); enabled = true; }
         public void Disable() { live.Remove(this); enabled = false; }
@@ -112,7 +112,7 @@ namespace UnityEngine.InputSystem
                     action.firedFrame = Engine.frame;
                     foreach (Action<CallbackContext> handler in action.performed?.GetInvocationList() ?? Array.Empty<Delegate>())
                     {
-                        try { handler(new CallbackContext { action = action }); }
+                        try { handler(new CallbackContext()); }
                         catch (Exception e) { Engine.Report(e); }
                     }
                 }

@@ -52,10 +52,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Draws nothing.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     /// <summary>A blank, named clip.</summary>
@@ -68,16 +68,15 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, isPlaying;
+        public bool loop;
         public float volume = 1f;
 
         public void Play()
         {
-            isPlaying = true;
             if (clip != null) Console.WriteLine($"[sound] {clip.name}{(loop ? " (looping)" : "")}");
         }
 
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip clip)
         {

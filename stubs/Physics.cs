@@ -109,21 +109,19 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
-    [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
+    public enum RigidbodyConstraints { None }
 
+    /// <summary>A body of mass 1, moved by its velocity each frame.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true, isKinematic;
-        public float mass = 1f;
         public RigidbodyConstraints constraints;
         internal Vector3 previous;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.deltaTime;
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
     }
 
     public struct Ray
@@ -135,7 +133,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider.transform;
@@ -166,7 +163,7 @@ namespace UnityEngine
                 {
                     best = d;
                     found = true;
-                    hit = new RaycastHit { collider = c, distance = d, normal = n, point = origin + direction.normalized * d };
+                    hit = new RaycastHit { collider = c, distance = d, normal = n };
                 }
             return found;
         }

@@ -23,11 +23,11 @@ public class StartTests
     }
 
     [Fact]
-    public void WalkingMovesThePlayerOnTheGroundAndShowsItsSpeed()
+    public void WalkingMovesThePlayerOnTheGroundUpToWallsAndShowsItsSpeed()
     {
         var output = Play.Run("set Player Transform.position 0,4,0", "60", "get Player Transform.position",
-            "60 w", "show", "get Player Transform.position");
-        Assert.Equal(new[] { "(0.00, 1.00, 0.00)", "(0.00, 1.00, 5.00)" }, output.All("Player Transform.position"));
+            "60 w", "show", "get Player Transform.position", "set Player Transform.position 40,1,2", "60 w", "get Player Transform.position");
+        Assert.Equal(new[] { "(0.00, 1.00, 0.00)", "(0.00, 1.00, 5.00)", "(40.00, 1.00, 4.24)" }, output.All("Player Transform.position"));
         Assert.Contains("SpeedText: \"Speed: 5\"", output);
     }
 
