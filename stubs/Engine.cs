@@ -39,23 +39,25 @@ namespace UnityEngine
             frame++;
             now += Time.deltaTime;
             InputSystem.InputAction.Fire();
-            foreach (var mb in Behaviours().Where(b => !b.started)) { mb.started = true; Send(mb, "Start"); }
+            foreach (var mb in Behaviours().Where(b => !b.started && Ready(b))) { mb.started = true; Send(mb, "Start"); }
             Physics.Step();
-            foreach (var mb in Behaviours().Where(b => b.started)) Send(mb, "Update");
+            foreach (var mb in Behaviours().Where(b => b.started && Ready(b))) Send(mb, "Update");
             foreach (var inv in invokes.Where(i => i.at <= now + 1e-9).ToArray())
             {
                 invokes.Remove(inv);
                 if (inv.owner != null) Call(inv.owner, FindMethod(inv.owner.GetType(), inv.method, 0));
             }
             foreach (var co in coroutines.Where(c => !c.endOfFrame && c.yieldFrame < frame && c.resumeAt <= now + 1e-9).ToArray()) Step(co);
-            foreach (var mb in Behaviours().Where(b => b.started)) Send(mb, "LateUpdate");
+            foreach (var mb in Behaviours().Where(b => b.started && Ready(b))) Send(mb, "LateUpdate");
             foreach (var co in coroutines.Where(c => c.endOfFrame).ToArray()) Step(co);
             DestroyDue();
             SceneManager.LoadPending();
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components)
-            .OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToArray();
+        /// <summary>A snapshot of the awake scripts; each is checked again as its turn comes, since an earlier one may switch it off.</summary>
+        static IEnumerable<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToArray();
+
+        static bool Ready(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
         internal static void DestroyDue()
         {

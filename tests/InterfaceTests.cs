@@ -14,7 +14,8 @@ public class InterfaceTests
             "get ResolutionDropdown TMP_Dropdown.value", "call Menu SetQuality 2", "call Menu SetResolution 0", "get Player Screen.currentResolution",
             "call Menu SetFullScreen false", "get Player Screen.fullScreen", "call Menu SetMusicVolume 0.5", "get Audio AudioSource.volume",
             "call Menu SetSFXVolume 0.3", "get Menu SettingsMenu.sfxSource.volume", "call Menu SetSensitivity 2", "1 escape", "1",
-            "get Player Time.timeScale", "get Menu GameObject.activeSelf", "1 escape", "1", "call Menu QuitGame", "show",
+            "get Player Time.timeScale", "get Menu GameObject.activeSelf", "1 look=6,0", "get Player Transform.rotation", "1 escape", "1",
+            "call Menu QuitGame", "show",
         }).ToArray());
         Assert.Equal(new[] { "True", "False" }, output.All("Menu GameObject.activeSelf"));
         Assert.Equal(new[] { "0", "1" }, output.All("Player Time.timeScale"));
@@ -30,15 +31,9 @@ public class InterfaceTests
         Assert.Equal("False", output.Get("Player Screen.fullScreen"));
         Assert.Equal("0.5", output.Get("Audio AudioSource.volume"));
         Assert.Equal("0.3", output.Get("Menu SettingsMenu.sfxSource.volume"));
+        Assert.Equal(20f, output.Vector("Player Transform.rotation")[1], 1);
         Assert.Contains("Game is closing...", output);
         Assert.Equal(1, output.Split("[screen]").Length - 1);
-    }
-
-    [Fact]
-    public void SensitivityFromTheMenuIsFeltInLook()
-    {
-        var output = Play.Run("1 escape", "1", "call Menu SetSensitivity 2", "1 escape", "1", "1 look=6,0", "get Player Transform.rotation");
-        Assert.Equal(20f, output.Vector("Player Transform.rotation")[1], 1);
     }
 
     [Fact]

@@ -26,8 +26,8 @@ public class WorldTests
         Assert.Contains("Wall spawned: MovingWall", output);
         Assert.InRange(output.Vector("NewFloor Transform.position")[2], 219.1f, 399f);
         Assert.NotEqual(810f, output.Vector("MovingWall(Clone) Transform.position")[0]);
-        var falling = output.All("Boss Transform.position").Skip(1).Select(p => float.Parse(p.Split(", ")[1])).ToArray();
-        Assert.True(falling[1] < falling[0] - 50);
+        var boss = output.Vectors("Boss Transform.position");
+        Assert.True(boss[2][1] < boss[1][1] - 50);
         Assert.Equal("(810.00, 280.00, 180.00)", output.Get("DeathWall Transform.position"));
         Assert.Equal(2, output.Count("[sound] background (looping)"));
     }
