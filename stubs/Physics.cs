@@ -209,14 +209,15 @@ namespace UnityEngine
                 }
 
             var cols = Colliders();
+            var moving = cols.Select(Moving).ToArray();
+            var bounds = cols.Select(Swept).ToArray();
             var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Length; i++)
                 for (int j = i + 1; j < cols.Length; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if (a.gameObject == b.gameObject || !(Moving(a) || Moving(b)) || ignored.Contains((a, b))) continue;
-                    var (amin, amax) = Swept(a);
-                    var (bmin, bmax) = Swept(b);
+                    if (a.gameObject == b.gameObject || !(moving[i] || moving[j]) || ignored.Contains((a, b))) continue;
+                    var ((amin, amax), (bmin, bmax)) = (bounds[i], bounds[j]);
                     if (Enumerable.Range(0, 3).All(k => amin[k] <= bmax[k] + 0.02f && bmin[k] <= amax[k] + 0.02f)) touching.Add((a, b));
                 }
             foreach (var pair in touching) Notify(pair, contacts.Contains(pair) ? "Stay" : "Enter");
@@ -226,7 +227,7 @@ namespace UnityEngine
 
         static bool Moving(Collider c) => c is CharacterController || c.GetComponent<Rigidbody>() != null;
 
-        static (Vector3, Vector3) Swept(Collider c)
+        static (Vector3 min, Vector3 max) Swept(Collider c)
         {
             var (min, max) = c.Bounds();
             var rb = c.GetComponent<Rigidbody>();
