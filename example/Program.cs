@@ -84,14 +84,20 @@ public static class Program
             ?? throw new ArgumentException($"{objectName} has no {parts[0]}");
         for (int i = 1; ; i++)
         {
-            MemberInfo member = null;
-            for (var t = type; t != null && member == null; t = t.BaseType)
-                member = (MemberInfo)t.GetField(parts[i], Any | BindingFlags.DeclaredOnly) ?? t.GetProperty(parts[i], Any | BindingFlags.DeclaredOnly);
-            if (member == null) throw new ArgumentException($"{type.Name} has no {parts[i]}");
+            var member = FindMember(type, parts[i]);
             if (i == parts.Length - 1) return (target, member);
             target = Value(target, member);
             type = target.GetType();
         }
+    }
+
+    /// <summary>A field or property of the type or of a base type, public or not.</summary>
+    internal static MemberInfo FindMember(Type type, string name)
+    {
+        MemberInfo member = null;
+        for (var t = type; t != null && member == null; t = t.BaseType)
+            member = (MemberInfo)t.GetField(name, Any | BindingFlags.DeclaredOnly) ?? t.GetProperty(name, Any | BindingFlags.DeclaredOnly);
+        return member ?? throw new ArgumentException($"{type.Name} has no {name}");
     }
 
     static object Value(object target, MemberInfo member) =>

@@ -31,13 +31,7 @@ public static class Scenes
     static T Add<T>(GameObject go, params (string field, object value)[] values) where T : Component, new()
     {
         var c = go.AddComponent<T>();
-        foreach (var (field, value) in values)
-        {
-            FieldInfo f = null;
-            for (var t = typeof(T); f == null; t = t.BaseType)
-                f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            f.SetValue(c, value);
-        }
+        foreach (var (field, value) in values) ((FieldInfo)Program.FindMember(typeof(T), field)).SetValue(c, value);
         return c;
     }
 
