@@ -89,6 +89,7 @@ public class HealthManager : MonoBehaviour
             // Boost, potions and rat projectiles go back to their starting values before the
             // respawn.
             playerMotor.boostStack = 0;
+            playerMotor.UpdateDamage();
             currentPotionAmount = 3;
             playerShoot.ratAmount = 3;
             playerRespawn.Respawn(); // Call the Respawn method

@@ -227,7 +227,7 @@ public class PlayerMotor : MonoBehaviour
            
         }
     }
-    private void UpdateDamage()
+    public void UpdateDamage()
     {
         // Damage is the base plus one per boost stack, e.g. 10 base with 3 stacks deals 13.
         totalDamage = startDamage + boostStack ;

@@ -44,13 +44,14 @@ public class CombatTests
     public void AtZeroHealthBoostPotionsAndRatsResetThePlayerGoesToTheStartingPointAndTheSceneReloadsAfterASecond()
     {
         var output = Play.Run(new[] { "set Player Transform.position 40,1,-30", "set Player PlayerMotor.boostStack 3",
-            "set Player HealthManager.currentPotionAmount 1", "set Player PlayerShoot.ratAmount 1", "1" }.Concat(Play.Die).Concat(new[]
+            "set Player PlayerMotor.totalDamage 13", "set Player HealthManager.currentPotionAmount 1", "set Player PlayerShoot.ratAmount 1", "1" }.Concat(Play.Die).Concat(new[]
         {
-            "get Player Transform.position", "get Player PlayerMotor.boostStack", "get Player HealthManager.currentPotionAmount",
+            "get Player Transform.position", "get Player PlayerMotor.boostStack", "get Player PlayerMotor.totalDamage", "get Player HealthManager.currentPotionAmount",
             "get Player PlayerShoot.ratAmount", "get Player HealthManager.healthAmount", "50", "get Player HealthManager.healthAmount", "20", "show",
         }).ToArray());
         Assert.Equal("(0.00, 3.00, -3.00)", output.All("Player Transform.position")[0]);
         Assert.Equal("0", output.Get("Player PlayerMotor.boostStack"));
+        Assert.Equal("10", output.Get("Player PlayerMotor.totalDamage"));
         Assert.Equal("3", output.Get("Player HealthManager.currentPotionAmount"));
         Assert.Equal("3", output.Get("Player PlayerShoot.ratAmount"));
         Assert.Equal("100", output.Get("Player HealthManager.healthAmount"));
