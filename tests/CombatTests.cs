@@ -5,12 +5,19 @@ using Xunit;
 public class CombatTests
 {
     [Fact]
-    public void WithTheTigerTagABulletDealsThePlayersDamageToTheEnemy()
+    public void WithTheTigerTagABulletDealsThePlayersDamageToTheEnemyTheMinionsAndTheBoss()
     {
-        var output = Play.Run(Play.Use(0).Concat(new[] { "set Player Transform.position 0,1,57", "121", "1 mouse0", "60", "get Enemy EnemeyAITutorial.health" }).ToArray());
+        var boost = new[] { "set Player PlayerMotor.boostStack 3", "set Player PlayerMotor.lastGroundedTime 0", "call Player UpdateDamage" };
+        var output = Play.Run(Play.Use(0).Concat(new[] { "set Player Transform.position 0,1,57", "121" }).Concat(boost)
+            .Concat(new[] { "1 mouse0", "60", "get Enemy EnemeyAITutorial.health" }).Concat(Play.Use(24))
+            .Concat(new[] { "set Player Transform.position 449,3,650", "1 mouse0", "30", "get Minion1 BossMinion.health", "set Player Transform.position 449,3,621", "90 w" })
+            .Concat(boost).Concat(new[] { "set Player Transform.position 810,262,212", "1 mouse0", "30", "get Boss Boss1AI.health" }).ToArray());
         Assert.Contains("[sound] mainShooting", output);
-        Assert.Contains("Damage is 10", output);
-        Assert.Equal("20", output.Get("Enemy EnemeyAITutorial.health"));
+        Assert.Contains("Damage is 13", output);
+        Assert.Equal("17", output.Get("Enemy EnemeyAITutorial.health"));
+        Assert.Equal("7", output.Get("Minion1 BossMinion.health"));
+        Assert.Equal("2987", output.Get("Boss Boss1AI.health"));
+        Assert.Equal(3, output.Count("[sound] hitMarker"));
     }
 
     [Fact]

@@ -7,7 +7,7 @@ public class InterfaceTests
     [Fact]
     public void EscapePausesWithTheMenuWhoseSettingsWorkAndClosesIt()
     {
-        var output = Play.Run(Play.Use(0).Concat(new[]
+        var output = Play.Run(new[] { "set Player QualitySettings.level 3" }.Concat(Play.Use(0)).Concat(new[]
         {
             "1 escape", "1", "get Menu GameObject.activeSelf", "get Player Time.timeScale", "get Player Cursor.lockState", "1 mouse0", "show",
             "get QualityDropdown TMP_Dropdown.options", "get QualityDropdown TMP_Dropdown.value", "get ResolutionDropdown TMP_Dropdown.options",
@@ -23,7 +23,7 @@ public class InterfaceTests
         Assert.DoesNotContain("[sound] mainShooting", output);
         Assert.Contains("SpeedText: \"Speed: Paused\"", output);
         Assert.Equal("Very Low, Low, Medium, High, Very High, Ultra", output.Get("QualityDropdown TMP_Dropdown.options"));
-        Assert.Equal("5", output.Get("QualityDropdown TMP_Dropdown.value"));
+        Assert.Equal("3", output.Get("QualityDropdown TMP_Dropdown.value"));
         Assert.Equal("1280 x 720, 1920 x 1080, 2560 x 1440", output.Get("ResolutionDropdown TMP_Dropdown.options"));
         Assert.Equal("1", output.Get("ResolutionDropdown TMP_Dropdown.value"));
         Assert.Contains("Quality set to: Medium", output);
@@ -39,10 +39,11 @@ public class InterfaceTests
     [Fact]
     public void UsingTheNoteShowsItsTextWithTheReadNoteSoundAndUsingItAgainHidesIt()
     {
-        var output = Play.Run(Play.Use(18).Concat(new[] { "show", "1 f", "1", "show" }).ToArray());
+        var output = Play.Run(new[] { "set NoteText TextMeshProUGUI.text The second tag is past the lava." }.Concat(Play.Use(18))
+            .Concat(new[] { "show", "1 f", "1", "show" }).ToArray());
         var screens = output.Split("[screen]");
         Assert.Contains("ReadingCanvas: alpha 1", screens[1]);
-        Assert.Contains("ReadingText: \"Find the tags. Lava burns, and the bridge will not hold you.\"", screens[1]);
+        Assert.Contains("ReadingText: \"The second tag is past the lava.\"", screens[1]);
         Assert.Contains("ReadingCanvas: alpha 0", screens[2]);
         Assert.Equal(1, output.Count("[sound] readNote"));
     }
@@ -50,8 +51,12 @@ public class InterfaceTests
     [Fact]
     public void TheFpsTextCountsFramesAndTheFollowCameraTrailsItsTargetWithoutTurning()
     {
-        var output = Play.Run("120", "show", "get Mover Transform.position", "get FollowCamera Transform.position", "get FollowCamera Transform.rotation");
-        Assert.Contains("FPSText: \"60 FPS\"", output);
+        var output = Play.Run("set FollowCamera Transform.position -110,10,0", "1", "get FollowCamera Transform.position", "119", "show",
+            "get Mover Transform.position", "get FollowCamera Transform.position", "get FollowCamera Transform.rotation", "set Player Time.timeScale 2", "90", "show");
+        var screens = output.Split("[screen]");
+        Assert.Contains("FPSText: \"60 FPS\"", screens[1]);
+        Assert.Contains("FPSText: \"30 FPS\"", screens[2]);
+        Assert.InRange(output.Vectors("FollowCamera Transform.position")[0][2], 1f, 3f);
         float[] target = output.Vector("Mover Transform.position"), camera = output.Vector("FollowCamera Transform.position");
         Assert.Equal(target[0], camera[0], 1);
         Assert.Equal(target[1] + 5, camera[1], 1);

@@ -9,7 +9,7 @@ public class StartTests
     {
         var output = Play.Run(new[] { "70", "get Audio AudioSource.volume", "60", "get Audio AudioSource.volume",
             "get Settings Application.targetFrameRate", "get Settings QualitySettings.vSyncCount", "get Player Cursor.lockState" }
-            .Concat(Play.Die).Concat(new[] { "70", "get Audio AudioSource.volume" }).ToArray());
+            .Concat(Play.Die).Concat(new[] { "70", "get Audio AudioSource.volume", "get Audio Engine.objects" }).ToArray());
         var volumes = output.All("Audio AudioSource.volume");
         Assert.InRange(float.Parse(volumes[0]), 0.05f, 0.3f);
         Assert.Equal(new[] { "1", "1" }, volumes.Skip(1));
@@ -20,6 +20,9 @@ public class StartTests
         Assert.Contains("Warning: Player duplicate detected. Destroying extra instance.", output);
         Assert.Contains("Warning: Settings duplicate detected. Destroying extra instance.", output);
         Assert.Contains("Warning: HUD duplicate detected. Destroying extra instance.", output);
+        var objects = output.Get("Audio Engine.objects").Split(", ");
+        foreach (var kept in new[] { "Audio", "Settings", "Player", "HUD" })
+            Assert.Single(objects, kept);
     }
 
     [Fact]

@@ -53,14 +53,15 @@ public class WorldTests
     public void LavaBurnsPerSecondTheDownpourPushesTheBridgeFallsAndIsGoneAndTheObstacleBreaksAtZero()
     {
         var output = Play.Run("set Player Transform.position 0,1,-20", "60", "get Player HealthManager.healthAmount", "get Lava Renderer.material.mainTextureOffset",
-            "set Player Transform.position 10,1,-19.5", "2", "set Player Transform.position 0,1,99", "60 w", "get Bridge Transform.position", "1800",
-            "get Bridge GameObject.activeSelf", "call Obstacle TakeDamage 60", "1", "get Obstacle GameObject.activeSelf", "call Obstacle TakeDamage 40", "1",
+            "set Player Transform.position 10,1,-19.5", "2", "set Player Transform.position 0,1,99", "60 w", "get Bridge Transform.position", "600",
+            "get Bridge GameObject.activeSelf", "1200", "get Bridge GameObject.activeSelf", "call Obstacle TakeDamage 60", "1", "get Obstacle GameObject.activeSelf", "call Obstacle TakeDamage 40", "1",
             "get Obstacle GameObject.activeSelf");
         Assert.InRange(output.Number("Player HealthManager.healthAmount"), 90f, 90.5f);
         Assert.Equal("(0.05, 0.00)", output.Get("Lava Renderer.material.mainTextureOffset"));
         Assert.Contains("Player is being pushed.", output);
         Assert.Contains("Player took 0.16666667 damage.", output);
         Assert.True(output.Vector("Bridge Transform.position")[1] < -1f);
+        Assert.Equal("True", output.Get("Bridge GameObject.activeSelf"));
         Assert.Contains("? no object Bridge", output);
         Assert.Equal("True", output.Get("Obstacle GameObject.activeSelf"));
         Assert.Contains("? no object Obstacle", output);
@@ -69,9 +70,9 @@ public class WorldTests
     [Fact]
     public void TheDoorLoadsScene2WhereTheKeptPlayerLandsWithItsMusicAndKeptObjects()
     {
-        var output = Play.Run(ToScene2.Concat(new[]
+        var output = Play.Run(Play.Die.Concat(new[] { "70" }).Concat(ToScene2).Concat(new[]
         {
-            "get Player Transform.position", "130", "get Audio AudioSource.clip", "get Settings FrameRateLimiter.enabled", "get HUD KeepCanvas.enabled",
+            "get Player Transform.position", "get Player Engine.objects", "130", "get Audio AudioSource.clip", "get Settings FrameRateLimiter.enabled", "get HUD KeepCanvas.enabled",
             "get TigerTag GameObject.activeSelf", "get Boss GameObject.activeSelf",
         }).ToArray());
         Assert.Equal("(449.00, 3.00, 621.00)", output.Get("Player Transform.position"));
@@ -81,5 +82,8 @@ public class WorldTests
         Assert.Equal("True", output.Get("HUD KeepCanvas.enabled"));
         Assert.Contains("? no object TigerTag", output);
         Assert.Equal("True", output.Get("Boss GameObject.activeSelf"));
+        var objects = output.Get("Player Engine.objects").Split(", ");
+        foreach (var kept in new[] { "Audio", "Settings", "Player", "HUD" })
+            Assert.Single(objects, kept);
     }
 }
