@@ -57,11 +57,14 @@ public class CharacterControllerWithSliding : MonoBehaviour
         float horizontal = Input.GetAxis("Horizontal");
         float vertical = Input.GetAxis("Vertical");
 
+        // The fall speed carries over from the last frame and starts again from zero on the ground.
+        float fallSpeed = characterController.isGrounded ? 0f : movement.y;
+
         // Calculate movement direction
         movement = transform.TransformDirection(new Vector3(horizontal, 0, vertical) * moveSpeed);
 
         // Simulate gravity
-        movement.y += Physics.gravity.y * Time.deltaTime;
+        movement.y += fallSpeed + Physics.gravity.y * Time.deltaTime;
 
         // Debug movement direction
         Debug.DrawRay(transform.position, movement.normalized * 2f, Color.green);

@@ -67,12 +67,14 @@ public class InterfaceTests
     [Fact]
     public void TheMoverSlidesDownASteepSlopeAndOtherwiseWalksByTheAxes()
     {
-        var output = Play.Run("60", "get Mover Transform.position", "set Mover Transform.position -130,10,30", "30 d", "get Mover Transform.position");
+        var output = Play.Run("60", "get Mover Transform.position", "set Mover Transform.position -130,10,30", "30 d", "get Mover Transform.position",
+            "set Mover Transform.position -90,10,30", "90", "get Mover Transform.position");
         Assert.Contains("Started sliding down a steep slope.", output);
         Assert.Contains("Stopped sliding; slope angle is manageable.", output);
         var positions = output.Vectors("Mover Transform.position");
         Assert.True(positions[0][0] < -113 && positions[0][1] < 3);
         Assert.Equal(-127.5f, positions[1][0], 1);
+        Assert.Equal(1f, positions[2][1], 1);
     }
 
     [Fact]
