@@ -18,6 +18,8 @@ public class AudioManager : MonoBehaviour
 
     public static AudioManager Instance;
     public float fadeDuration = 1f;
+    private Coroutine fade;
+    private float musicVolume;
 
     void Awake()
     {
@@ -87,7 +89,16 @@ public class AudioManager : MonoBehaviour
                 return;
             }
 
-            StartCoroutine(FadeMusic(clip)); // Apply smooth fade transition
+            // A fade still running is replaced, and the new one returns to the volume that one began from.
+            if (fade != null)
+            {
+                StopCoroutine(fade);
+            }
+            else
+            {
+                musicVolume = musicSource.volume;
+            }
+            fade = StartCoroutine(FadeMusic(clip)); // Apply smooth fade transition
         }
         else
         {
@@ -96,20 +107,21 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades out over fadeDuration, swaps the clip, then fades back in to the starting volume. With
-    /// fadeDuration 1 and volume 0.8, the volume drops from 0.8 to 0 over about one second and then
-    /// climbs back to 0.8.
+    /// Fades out from the current volume over fadeDuration, swaps the clip, then fades back in to the
+    /// starting volume. With fadeDuration 1 and volume 0.8, the volume drops from 0.8 to 0 over about
+    /// one second and then climbs back to 0.8.
     /// </summary>
     private System.Collections.IEnumerator FadeMusic(AudioClip newClip)
     {
-        float initialVolume = musicSource.volume;
+        float initialVolume = musicVolume;
+        float fadeFrom = musicSource.volume;
         float t = 0f;
 
         while (t < fadeDuration)
         {
             // t reaches fadeDuration only after the loop has ended, so the last value set here is
             // slightly above zero. The Stop call below cuts off what remains.
-            musicSource.volume = Mathf.Lerp(initialVolume, 0, t / fadeDuration);
+            musicSource.volume = Mathf.Lerp(fadeFrom, 0, t / fadeDuration);
             yield return null;
             t += Time.deltaTime;
         }
@@ -133,5 +145,6 @@ public class AudioManager : MonoBehaviour
         // Restores the exact starting volume. This also covers a null clip, where no fade-in
         // happens.
         musicSource.volume = initialVolume;
+        fade = null;
     }
 }

@@ -162,8 +162,11 @@ namespace UnityEngine
             return co;
         }
 
+        internal static void StopCoroutine(Coroutine co) => coroutines.Remove(co);
+
         static void Step(Coroutine co)
         {
+            if (!coroutines.Contains(co)) return;
             if (co.owner == null || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); return; }
             bool more;
             try { more = co.routine.MoveNext(); }

@@ -161,6 +161,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.now + time));
     }
 

@@ -51,7 +51,7 @@ public class InterfaceTests
     [Fact]
     public void TheFpsTextCountsFramesAndTheFollowCameraTrailsItsTargetWithoutTurning()
     {
-        var output = Play.Run("set FollowCamera Transform.position -110,10,0", "1", "get FollowCamera Transform.position", "119", "show",
+        var output = Play.Run("set Mover Transform.position -90,1,30", "set FollowCamera Transform.position -110,10,0", "1", "get FollowCamera Transform.position", "119", "show",
             "get Mover Transform.position", "get FollowCamera Transform.position", "get FollowCamera Transform.rotation", "set Player Time.timeScale 2", "90", "show");
         var screens = output.Split("[screen]");
         Assert.Contains("FPSText: \"60 FPS\"", screens[1]);

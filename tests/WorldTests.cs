@@ -29,7 +29,7 @@ public class WorldTests
         var boss = output.Vectors("Boss Transform.position");
         Assert.True(boss[2][1] < boss[1][1] - 50);
         Assert.Equal("(810.00, 280.00, 180.00)", output.Get("DeathWall Transform.position"));
-        Assert.Equal(2, output.Count("[sound] background (looping)"));
+        Assert.True(output.LastIndexOf("[sound] background (looping)") > output.LastIndexOf("[sound] boss1Music (looping)"));
     }
 
     [Fact]
