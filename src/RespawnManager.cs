@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections;
 
 /// <summary>
 /// Singleton that records each BossMinion's start position and returns the minion there after
