@@ -180,7 +180,7 @@ transform.rotation = Quaternion.LookRotation(directionToPlayer);
 
             // Set velocity AFTER ignoring collision
             Rigidbody rb = projectile.GetComponent<Rigidbody>();
-            rb.velocity = ((player.position - shootPoint.position).normalized * 100);
+            rb.velocity = (player.position - shootPoint.position).normalized * 100;
             Debug.Log("Normal attack!");
             shootTimer = shootCooldown;
         }
@@ -196,7 +196,7 @@ transform.rotation = Quaternion.LookRotation(directionToPlayer);
         {
             GameObject projectile = Instantiate(secondProjectile, shootPoint.position, Quaternion.identity);
             Rigidbody rb = projectile.GetComponent<Rigidbody>();
-            rb.velocity = ((player.position - shootPoint.position).normalized * 150);
+            rb.velocity = (player.position - shootPoint.position).normalized * 150;
             Debug.Log("Close or far-range attack!");
             shootTimer = shootCooldown;
         }

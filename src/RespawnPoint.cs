@@ -53,7 +53,7 @@ public class RespawnPoint : MonoBehaviour
         
         if (newPoint != null)
         {
-            currentPointName = (newPoint.gameObject).name; // Persist the name of the current point
+            currentPointName = newPoint.gameObject.name; // Persist the name of the current point
             newPoint.isActive = true;
             currentPoint = newPoint; // Set the current respawn point to this one
             newPoint.UpdateAppearance();
